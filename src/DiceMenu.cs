@@ -56,7 +56,6 @@ public class DiceMenu : MonoBehaviour {
     void Start() {
         _player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
         dicePool = Camera.main.transform.Find("DicePool").gameObject;
-        classSelect = 0;
         _WorldManager = Camera.main.GetComponent<WorldManager>();
 
 
