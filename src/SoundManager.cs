@@ -41,6 +41,7 @@ public class SoundManager : MonoBehaviour
     {
         wasPlaying.Stop();
         BGMDeath.PlayDelayed(0.5f);
+        wasPlaying = BGMDeath;
     }
     public void PlayBGM()
     {

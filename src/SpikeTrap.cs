@@ -34,9 +34,7 @@ public class SpikeTrap : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D mover)
     {
-        // canLaunch gates only monsters, so a player in range re-arms the trap and schedules
-        // Launch on every stay frame.
-        if (mover.gameObject.CompareTag("Player")||(mover.gameObject.CompareTag("Monster")&&canLaunch))
+        if ((mover.gameObject.CompareTag("Player")||mover.gameObject.CompareTag("Monster"))&&canLaunch)
         {
             Ready.SetActive(true);
             canLaunch = false;

@@ -146,6 +146,7 @@ public class JobTests : GameTest
         Assert.Equal(100, Player.HP);
         Assert.False(Player.death);
         Assert.Contains("play BGMExplore", Host.log.Skip(heard));
+        Assert.False(SoundManager.instance.BGMDeath.isPlaying);
         Assert.False(Find("GameoverMenu").activeSelf);
     }
 

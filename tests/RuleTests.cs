@@ -148,4 +148,13 @@ public class RuleTests : GameTest
         Host.Frame();
         Assert.Equal("Room0(Clone)", Find("Board").transform.GetChild(0).name);
     }
+
+    [Fact]
+    public void SpikeTrapArmsOnceAndResetsUnderAStandingPlayer()
+    {
+        Explore();
+        Player.transform.position = Find("SpikeTrap").transform.position;
+        Host.Frames(135);
+        Assert.Equal(60, Player.HP);
+    }
 }
