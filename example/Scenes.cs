@@ -239,6 +239,7 @@ public static class Scenes
         Button("CloseCredit", Make("Credit", menu), events.CloseCredit);
     }
 
+    // The player with the claw, and its health bar.
     private static GameObject MakePlayer()
     {
         GameObject player = Box(Drawn("Player", null, 0, 0, "Player"), 0.8f, 0.8f, false);

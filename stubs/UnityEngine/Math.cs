@@ -185,9 +185,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random rng = new System.Random();
-
-        public static void InitState(int seed) => rng = new System.Random(seed);
+        private static readonly System.Random rng = new System.Random();
 
         // The max is left out.
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
