@@ -54,10 +54,11 @@ namespace UnityEngine
         {
             RaycastHit2D hit = default;
             float nearest = distance;
+            direction = direction.normalized;
             foreach (Collider2D c in Host.Live<Collider2D>())
             {
                 Bounds b = c.bounds;
-                if (c.enabled && Enter(origin, direction.normalized, b.min, b.max, 2, out float t) && Math.Max(t, 0) <= nearest)
+                if (c.enabled && Enter(origin, direction, b.min, b.max, 2, out float t) && Math.Max(t, 0) <= nearest)
                 {
                     nearest = Math.Max(t, 0);
                     hit.collider = c;
@@ -173,8 +174,9 @@ namespace UnityEngine
         {
             hitInfo = default;
             float nearest = maxDistance;
+            direction = direction.normalized;
             foreach (Collider c in Host.Live<Collider>())
-                if (c.enabled && c.Raycast(origin, direction.normalized, out float t) && t <= nearest)
+                if (c.enabled && c.Raycast(origin, direction, out float t) && t <= nearest)
                 {
                     nearest = t;
                     hitInfo.collider = c;
