@@ -25,6 +25,7 @@ public class DicePool : MonoBehaviour {
             if(dice.tag != "Drag" && dice.GetComponent<Rigidbody>().IsSleeping())
             {
                 dice.tag = "Drag";
+                isRolling = false;
             }
 
             if(_wManger.worldState == "Dice" && !dice.GetComponent<MeshRenderer>().enabled && isRolling == false)
@@ -65,6 +66,5 @@ public class DicePool : MonoBehaviour {
             dice.transform.GetComponent<BoxCollider>().enabled = true;
             dice.transform.GetComponent<Rigidbody>().useGravity = true;
         } 
-        isRolling = false;
     }
 }

@@ -291,7 +291,7 @@ public class Player : MonoBehaviour
     {
         if (hitted == false)
         {
-            HP = HP - (damage - defence);
+            HP = HP - Mathf.Max(damage - defence, 0);
             hitted = true;
             body.AddForce(hitDirection.normalized * hitForce);
             Invoke("Recover", 0.5f);
@@ -394,6 +394,7 @@ public class Player : MonoBehaviour
         soundManager.death.Play();
         soundManager.PlayDeathBGM();
         soundManager.footstep.Stop();
+        footstep = null;
         soundManager.heartbeat.Stop();
         
         Invoke("DeathMenu", 1.5f);

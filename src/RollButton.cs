@@ -31,7 +31,7 @@ public class RollButton : MonoBehaviour
             GameObject shadow = Instantiate(background, new Vector3(0,0,0), Quaternion.identity) as GameObject;
             shadow.transform.parent = this.transform;
             shadow.name = "Shadow";
-            shadow.transform.position = new Vector3(.05f, -.05f, .1f);
+            shadow.transform.localPosition = new Vector3(.05f, -.05f, .1f);
             shadow.transform.GetComponent<SpriteRenderer>().material = shadowMAT;
         }
     }

@@ -45,6 +45,7 @@ public class TeleportTrap : MonoBehaviour
                 playerCol.GetComponent<Player>().enabled = true;
                 playerCol.enabled = true;
                 move = false;
+                return;
             }
 
             // Moves a fixed step each frame, so travel time depends on frame rate; for example, a

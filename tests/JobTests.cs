@@ -114,6 +114,14 @@ public class JobTests : GameTest
         Host.Press(KeyCode.Space);
         Host.Frames(3);
         GameObject die = Find("Dice-STR");
+        // A roll hides the dice until they come to rest.
+        Host.MoveMouse(Find("RollBTN").transform.position);
+        Host.MouseDown();
+        Host.Frames(2);
+        Assert.False(die.GetComponent<MeshRenderer>().enabled);
+        Host.MouseUp();
+        Host.Frame();
+        Assert.True(die.GetComponent<MeshRenderer>().enabled);
         Transform slot = Find("STR-Slot").transform;
         Host.MoveMouse(die.transform.position);
         Host.MouseDown();

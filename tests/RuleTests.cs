@@ -21,6 +21,9 @@ public class RuleTests : GameTest
         Host.Frames(25);
         Player.GetDamage(10, Vector2.right, 0);
         Assert.Equal(86, Player.HP);
+        Host.Frames(25);
+        Player.GetDamage(2, Vector2.right, 0);
+        Assert.Equal(86, Player.HP);
     }
 
     [Theory]

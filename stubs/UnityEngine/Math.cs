@@ -157,6 +157,7 @@ namespace UnityEngine
     {
         public static float Round(float f) => (float)Math.Round(f);
         public static float Abs(float f) => Math.Abs(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public struct Bounds
