@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of the design.
-public class JobTests : GameTest
+// One test for each thing the player does in the game, played through its scenes.
+public class GameplayTests : GameTest
 {
     [Fact]
     public void MainMenuPlaysTitleMusicTogglesCreditsAndQuits()
